@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using UnityEngine;
@@ -27,24 +28,21 @@ public static class Program
         {
             string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
             int frames = words.Length > 0 && int.TryParse(words[0], out int count) ? count : 1;
-            KeyCode[] keys = new KeyCode[words.Length];
-            int held = 0;
+            List<KeyCode> keys = new List<KeyCode>();
             foreach (string word in words.SkipWhile(w => int.TryParse(w, out _)))
             {
-                if (!Enum.TryParse(word, true, out keys[held++]))
+                if (Enum.TryParse(word, true, out KeyCode key))
+                {
+                    keys.Add(key);
+                }
+                else
                 {
                     Console.WriteLine("unknown key: " + word);
-                    held = -1;
-                    break;
                 }
-            }
-            if (held < 0)
-            {
-                continue;
             }
             for (int i = 0; i < frames && !quit; i++)
             {
-                Host.Frame(keys.Take(held).ToArray());
+                Host.Frame(keys.ToArray());
             }
             if (!quit)
             {
