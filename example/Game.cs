@@ -8,7 +8,7 @@ using UnityEngine.UI;
 /// </summary>
 public static class Game
 {
-    public static readonly string[] Scenes = { "MainMenu", "LevelSelect", "W0Level1", "W0Level2", "W1Level1" };
+    static readonly string[] Scenes = { "MainMenu", "LevelSelect", "W0Level1", "W0Level2", "W1Level1" };
 
     public static void Setup()
     {
@@ -45,10 +45,10 @@ public static class Game
 
     static GameObject MakeUi(string name, Transform parent, float x = 0, float y = 0)
     {
-        GameObject made = Make(name);
+        // The RectTransform takes the Transform's place and keeps its position.
+        GameObject made = Make(name, x, y);
         made.AddComponent<RectTransform>();
         made.transform.SetParent(parent, false);
-        made.transform.localPosition = new Vector2(x, y);
         return made;
     }
 
