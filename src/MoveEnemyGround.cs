@@ -66,12 +66,12 @@ public class MoveEnemyGround : MonoBehaviour
         float distance = Vector2.Distance((Vector2)transform.position, (Vector2)target.position);
         Vector2 lookAheadPosition = new Vector2(target.gameObject.transform.position.x, transform.position.y);
         bool blocked = false, facingTarget = false;
-        // Compares the sign of the last patrol step with the target's world x; wasChase is only
-        // ever set true, so after the first chase this test always passes.
-        if ((lastMove >= 0 && target.gameObject.transform.position.x >= 0)
-            || (lastMove <= 0 && target.gameObject.transform.position.x <= 0) || wasChase) facingTarget = true;
+        // Compares the sign of the last patrol step with the side the target is on; wasChase is
+        // only ever set true, so after the first chase this test always passes.
+        if ((lastMove >= 0 && target.gameObject.transform.position.x >= transform.position.x)
+            || (lastMove <= 0 && target.gameObject.transform.position.x <= transform.position.x) || wasChase) facingTarget = true;
 
-        Vector2 lookAheadDirection = lookAheadPosition.normalized * lookAheadRange;
+        Vector2 lookAheadDirection = (lookAheadPosition - (Vector2)transform.position).normalized * lookAheadRange;
         // Cast uses distance shellRadius, so only obstacles within 0.1 units of the enemy count as
         // blocking.
         if (rb2d.Cast(lookAheadDirection, contactFilter, hitBuffer, shellRadius) != 0) blocked = true;

@@ -16,10 +16,16 @@ public class WorldTests
         }
         Assert.NotEqual(25, enemy.position.x);
 
+        // The chase stops just short of a player who stands still; walking into it hurts.
         Play.Teleport(20.5f, 0.5f);
-        for (int i = 0; i < 1000 && Player.GetHealth() == 10; i++)
+        for (int i = 0; i < 1000 && enemy.position.x > 21.6f; i++)
         {
             Host.Frame();
+        }
+        Assert.InRange(enemy.position.x, 21.5f, 21.6f);
+        for (int i = 0; i < 20 && Player.GetHealth() == 10; i++)
+        {
+            Host.Frame(KeyCode.RightArrow);
         }
         Assert.Equal(5, Player.GetHealth());
 
@@ -27,6 +33,24 @@ public class WorldTests
         Play.Controller.SetVelocity(new Vector2(10, 0));
         Play.Hold(20, KeyCode.LeftShift);
         Assert.Null(Play.Find("Enemy"));
+
+        // Walking away from a player behind it, the enemy keeps on; chasing, it stops at the spikes.
+        Play.Load("W0Level1");
+        enemy = Play.Find("Enemy").transform;
+        Play.Find("Spot A").transform.position = Play.Find("Spot B").transform.position = new Vector2(28, 0.5f);
+        Play.Hold(10);
+        Play.Teleport(enemy.position.x - 3, 0.5f);
+        float before = enemy.position.x;
+        Play.Hold(10);
+        Assert.True(enemy.position.x > before);
+        Play.Find("Spot A").transform.position = Play.Find("Spot B").transform.position = new Vector2(18, 0.5f);
+        Play.Teleport(13.5f, 0.5f);
+        for (int i = 0; i < 500; i++)
+        {
+            Host.Frame();
+            Assert.True(enemy.position.x > 16);
+        }
+        Assert.Equal(10, Player.GetHealth());
     }
 
     [Fact]
