@@ -85,11 +85,14 @@ public abstract class PermeateBehaviour : MonoBehaviour {
     public abstract void DataUpdate();
 
     /// <summary>
-    /// Instances register when constructed, before Awake, and PermeateData has no way to remove
-    /// them.
+    /// Instances register when constructed, before Awake, and leave when destroyed.
     /// </summary>
     protected PermeateBehaviour() {
         PermeateData.Add(this);
+    }
+
+    protected virtual void OnDestroy() {
+        PermeateData.Remove(this);
     }
 }
 
@@ -112,6 +115,10 @@ public class PermeateData : MonoBehaviour {
         objects.Add(obj);
     }
 
+    public static void Remove(PermeateBehaviour obj) {
+        objects.Remove(obj);
+    }
+
     public static void Add(PermeateDataClass obj) {
         objects2.Add(obj);
     }
@@ -120,6 +127,7 @@ public class PermeateData : MonoBehaviour {
         Debug.Log("[PermeateData] Reading data...");
         // Splits on runs of CR and LF, so blank lines and mixed line endings are handled alike.
         string[] lines = Regex.Split(File.ReadAllText(DATA_PATH), @"(\r|\n)+");
+        map.Clear();
         foreach (string line in lines) {
             if (line.Length == 0) {
                 continue;

@@ -11,7 +11,8 @@ namespace UnityEngine
 
         public virtual string name { get; set; }
 
-        // A GameObject leaves the scene with its children; a component leaves its object.
+        // A GameObject leaves the scene with its children; a component leaves its object, and a woken
+        // behaviour hears OnDestroy.
         public static void Destroy(Object obj)
         {
             if (obj is GameObject gameObject)
@@ -23,6 +24,10 @@ namespace UnityEngine
                 component.destroyed = true;
                 component.gameObject.components.Remove(component);
                 Host.components.Remove(component);
+                if (component is MonoBehaviour behaviour && behaviour.awake)
+                {
+                    Host.Send(behaviour, "OnDestroy");
+                }
             }
         }
 
