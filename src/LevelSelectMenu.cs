@@ -48,7 +48,7 @@ public class LevelSelectMenu : MonoBehaviour
             string path = Path.GetFileNameWithoutExtension(SceneUtility.GetScenePathByBuildIndex(i));
             // Only scenes named like W<number>Level<number> become entries; world and level are
             // parsed from the two numbers.
-            if (Regex.IsMatch(path, @"W\d+Level\d+"))
+            if (Regex.IsMatch(path, @"^W\d+Level\d+$"))
             {
                 scenes.Add(path);
                 int world = System.Convert.ToInt32(path.Substring(1, path.IndexOf("Level") - 1));

@@ -264,7 +264,7 @@ public abstract class Menu : MonoBehaviour
                         string scenePath = SceneUtility.GetScenePathByBuildIndex(i);
                         string levelname = Path.GetFileNameWithoutExtension(scenePath);
                         // Add below throws if two build scenes share a file name.
-                        if (Regex.IsMatch(levelname, @"W\d+Level\d+"))
+                        if (Regex.IsMatch(levelname, @"^W\d+Level\d+$"))
                         {
                             levels.Add(levelname);
                             int w = Convert.ToInt32(levelname.Substring(1, levelname.IndexOf("Level")-1));
