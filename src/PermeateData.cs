@@ -152,8 +152,8 @@ public class PermeateData : MonoBehaviour {
     }
 
     /// <summary>
-    /// A missing key gives 0, null or false; text that does not parse throws, using the current
-    /// culture's number format.
+    /// A missing key gives 0, null or false; text that does not parse throws. Decimals take a
+    /// point, whatever the machine's culture.
     /// </summary>
     public static int GetInt(string name) {
         return !map.ContainsKey(name)? 0 : System.Convert.ToInt32(map[name]);
@@ -164,11 +164,11 @@ public class PermeateData : MonoBehaviour {
     }
 
     public static float GetFloat(string name) {
-        return !map.ContainsKey(name) ? 0 : System.Convert.ToSingle(map[name]);
+        return !map.ContainsKey(name) ? 0 : System.Convert.ToSingle(map[name], System.Globalization.CultureInfo.InvariantCulture);
     }
 
     public static double GetDouble(string name) {
-        return !map.ContainsKey(name) ? 0 : System.Convert.ToDouble(map[name]);
+        return !map.ContainsKey(name) ? 0 : System.Convert.ToDouble(map[name], System.Globalization.CultureInfo.InvariantCulture);
     }
 
     public static string GetString(string name) {

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -78,18 +79,22 @@ public class WorldTests
     [Fact]
     public void DataFileSkipsCommentsKeepsTheLastValueAndMissingKeysGiveZero()
     {
+        CultureInfo culture = CultureInfo.CurrentCulture;
         string original = File.ReadAllText("permeate.dat");
         try
         {
-            File.WriteAllText("permeate.dat", "# note 5\r\n\r\nrepeated 1\nrepeated 2\ntext two  words\n");
+            File.WriteAllText("permeate.dat", "# note 5\r\n\r\nrepeated 1\nrepeated 2\ntext two  words\nhalf 0.5\n");
             PermeateData.Read();
             Assert.Null(PermeateData.GetString("#"));
             Assert.Equal(2, PermeateData.GetInt("repeated"));
             Assert.Equal("two words", PermeateData.GetString("text"));
             Assert.Equal(0, PermeateData.GetFloat("absent"));
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            Assert.Equal(0.5f, PermeateData.GetFloat("half"));
         }
         finally
         {
+            CultureInfo.CurrentCulture = culture;
             File.WriteAllText("permeate.dat", original);
             PermeateData.Read();
         }
