@@ -34,32 +34,32 @@ public class PermeateController : PermeatePhysics
     {
         // Tuning values are read from PermeateData, so the inspector defaults above are
         // overwritten at start.
-        jumpVelo = (float)PermeateData.GetFloat("jumpVelo");
-        permForce = (float)PermeateData.GetFloat("permForce");
-        moveVelo = (float)PermeateData.GetFloat("moveVelo");
-        wallBouncePercent = (float)PermeateData.GetFloat("wallBouncePercent");
-        slowDownMomentRate = (float)PermeateData.GetFloat("slowDownMomentRate");
-        slowDownMomentRateAir = (float)PermeateData.GetFloat("slowDownMomentRateAir");
-        speedUpMomentRate = (float)PermeateData.GetFloat("speedUpMomentRate");
-        minMoveStick = (float)PermeateData.GetFloat("minMoveStick");
-        stamPermCooldown = (float)PermeateData.GetFloat("stamPermCooldown");
-        maxPermSpeed = (float)PermeateData.GetFloat("maxPermSpeed");
-        jumpGracePeriod = (float)PermeateData.GetFloat("jumpGracePeriod");
+        jumpVelo = PermeateData.GetFloat("jumpVelo");
+        permForce = PermeateData.GetFloat("permForce");
+        moveVelo = PermeateData.GetFloat("moveVelo");
+        wallBouncePercent = PermeateData.GetFloat("wallBouncePercent");
+        slowDownMomentRate = PermeateData.GetFloat("slowDownMomentRate");
+        slowDownMomentRateAir = PermeateData.GetFloat("slowDownMomentRateAir");
+        speedUpMomentRate = PermeateData.GetFloat("speedUpMomentRate");
+        minMoveStick = PermeateData.GetFloat("minMoveStick");
+        stamPermCooldown = PermeateData.GetFloat("stamPermCooldown");
+        maxPermSpeed = PermeateData.GetFloat("maxPermSpeed");
+        jumpGracePeriod = PermeateData.GetFloat("jumpGracePeriod");
     }
     public override void DataUpdate()
     {
         // Re-reads every tuning value so edits to PermeateData take effect while running.
-        jumpVelo = (float)PermeateData.GetFloat("jumpVelo");
-        permForce = (float)PermeateData.GetFloat("permForce");
-        moveVelo = (float)PermeateData.GetFloat("moveVelo");
-        wallBouncePercent = (float)PermeateData.GetFloat("wallBouncePercent");
-        slowDownMomentRate = (float)PermeateData.GetFloat("slowDownMomentRate");
-        slowDownMomentRateAir = (float)PermeateData.GetFloat("slowDownMomentRateAir");
-        speedUpMomentRate = (float)PermeateData.GetFloat("speedUpMomentRate");
-        minMoveStick = (float)PermeateData.GetFloat("minMoveStick");
-        stamPermCooldown = (float)PermeateData.GetFloat("stamPermCooldown");
-        maxPermSpeed = (float)PermeateData.GetFloat("maxPermSpeed");
-        jumpGracePeriod = (float)PermeateData.GetFloat("jumpGracePeriod");
+        jumpVelo = PermeateData.GetFloat("jumpVelo");
+        permForce = PermeateData.GetFloat("permForce");
+        moveVelo = PermeateData.GetFloat("moveVelo");
+        wallBouncePercent = PermeateData.GetFloat("wallBouncePercent");
+        slowDownMomentRate = PermeateData.GetFloat("slowDownMomentRate");
+        slowDownMomentRateAir = PermeateData.GetFloat("slowDownMomentRateAir");
+        speedUpMomentRate = PermeateData.GetFloat("speedUpMomentRate");
+        minMoveStick = PermeateData.GetFloat("minMoveStick");
+        stamPermCooldown = PermeateData.GetFloat("stamPermCooldown");
+        maxPermSpeed = PermeateData.GetFloat("maxPermSpeed");
+        jumpGracePeriod = PermeateData.GetFloat("jumpGracePeriod");
     }
 
     void Start()
