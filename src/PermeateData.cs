@@ -108,7 +108,7 @@ public class PermeateData : MonoBehaviour {
     private static long readTime = 0;
 
     private static List<PermeateBehaviour> objects = new List<PermeateBehaviour>();
-    private static List<PermeateDataClass> objects2 = new List<PermeateDataClass>();
+    private static List<PermeateDataClass> dataClasses = new List<PermeateDataClass>();
     private static Dictionary<string, string> map = new Dictionary<string, string>();
 
     public static void Add(PermeateBehaviour obj) {
@@ -120,7 +120,7 @@ public class PermeateData : MonoBehaviour {
     }
 
     public static void Add(PermeateDataClass obj) {
-        objects2.Add(obj);
+        dataClasses.Add(obj);
     }
 
     public static void Read() {
@@ -187,7 +187,7 @@ public class PermeateData : MonoBehaviour {
         }
         // Data classes are refreshed before behaviours, so behaviour handlers see Difficulty
         // values already updated.
-        foreach (PermeateDataClass obj in objects2) {
+        foreach (PermeateDataClass obj in dataClasses) {
             obj.DataStart();
         }
         foreach (PermeateBehaviour obj in objects) {
@@ -201,7 +201,7 @@ public class PermeateData : MonoBehaviour {
         if (lastWriteTime > readTime) {
             Read();
             readTime = lastWriteTime;
-            foreach (PermeateDataClass obj in objects2) {
+            foreach (PermeateDataClass obj in dataClasses) {
                 obj.DataUpdate();
             }
             foreach (PermeateBehaviour obj in objects) {
