@@ -29,8 +29,8 @@ public class Player : PermeateBehaviour {
 
     // Audio Staff
     PlayerAudioManager playerAudio;
-    private bool permeateFlag1;
-    private bool permeateFlag2;
+    private bool canPlayStartPermeate;
+    private bool canPlayReleasePermeate;
     
 
     void Start() {
@@ -41,8 +41,8 @@ public class Player : PermeateBehaviour {
         playerController.SetMaxStamina(maxStamina);
         playerController.setStamina(maxStamina);
         playerAudio = gameObject.GetComponent<PlayerAudioManager>();
-        permeateFlag1 = true;
-        permeateFlag2 = false;
+        canPlayStartPermeate = true;
+        canPlayReleasePermeate = false;
     }
 
     void FixedUpdate()
@@ -101,15 +101,15 @@ public class Player : PermeateBehaviour {
     void PlayAudio() {
         // The two flags alternate, so each sound plays once per entry into or exit from the
         // ground.
-        if (playerController.getInTheGround() && permeateFlag1) {
+        if (playerController.getInTheGround() && canPlayStartPermeate) {
             playerAudio.PlayStartPermeateAudio();
-            permeateFlag1 = false;
-            permeateFlag2 = true;
+            canPlayStartPermeate = false;
+            canPlayReleasePermeate = true;
         }
-        if (!playerController.getInTheGround() && permeateFlag2) {
+        if (!playerController.getInTheGround() && canPlayReleasePermeate) {
             playerAudio.PlayReleasePermeateAudio();
-            permeateFlag2 = false;
-            permeateFlag1 = true;
+            canPlayReleasePermeate = false;
+            canPlayStartPermeate = true;
         }
     }
 
