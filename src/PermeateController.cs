@@ -27,7 +27,7 @@ public class PermeateController : PermeatePhysics
     private bool lookingRight;
     private SpriteRenderer curSprite;
     private ArrowPointForPermeate permeateArrow;
-    private SpriteRenderer permeateArrorRenderer;
+    private SpriteRenderer permeateArrowRenderer;
     private PlayerAudioManager playerAudio;
 
     public override void DataStart()
@@ -76,7 +76,7 @@ public class PermeateController : PermeatePhysics
         // Requires exactly one object tagged PermeateArrow in the scene; a missing one throws
         // here.
         permeateArrow = GameObject.FindGameObjectWithTag("PermeateArrow").GetComponent<ArrowPointForPermeate>();
-        permeateArrorRenderer = GameObject.FindGameObjectWithTag("PermeateArrow").GetComponent<SpriteRenderer>();
+        permeateArrowRenderer = GameObject.FindGameObjectWithTag("PermeateArrow").GetComponent<SpriteRenderer>();
 
         playerAudio = this.gameObject.GetComponent<PlayerAudioManager>();
     }
@@ -177,7 +177,7 @@ public class PermeateController : PermeatePhysics
     {
         setPermeating(permeateInput);
         // The arrow is cleared each step and only redrawn while steering below.
-        permeateArrorRenderer.sprite = null;
+        permeateArrowRenderer.sprite = null;
 
         // Permeating needs stamina; the cooldown is reset every held step so regeneration waits
         // stamPermCooldown after release.
