@@ -189,11 +189,11 @@ public class PermeatePhysics : PermeateBehaviour {
     void isGoingToHitGround(Vector2 velocity) {
         goingToHitGround = false;
         Vector2 movement = velocity.normalized;
-        float y_velocity = velocity.magnitude * Time.fixedDeltaTime;
+        float castDistance = velocity.magnitude * Time.fixedDeltaTime;
         // Example: speed 10 and a 0.02 s step give 0.2 × 25 = 5, plus 0.1 shell, so the cast
         // reaches 5.1 units.
-        y_velocity = y_velocity * 25; // random constant that is the max speed
-        int count = rb2d.Cast(movement, contactFilter, hitBuffer, y_velocity + shellRadius);
+        castDistance = castDistance * 25; // random constant that is the max speed
+        int count = rb2d.Cast(movement, contactFilter, hitBuffer, castDistance + shellRadius);
         hitBufferList.Clear();
         for (int i = 0; i < count; i++) {
             hitBufferList.Add(hitBuffer[i]);
