@@ -63,7 +63,7 @@ public class MoveEnemyGround : MonoBehaviour
     private void FixedUpdate()
     {
         // manage target tracking
-        float distance = Vector2.Distance((Vector2)transform.position, (Vector2)target.position);
+        float distance = Vector2.Distance(transform.position, target.position);
         Vector2 lookAheadPosition = new Vector2(target.gameObject.transform.position.x, transform.position.y);
         bool blocked = false, facingTarget = false;
         // Compares the sign of the last patrol step with the side the target is on; wasChase is
